@@ -19,6 +19,14 @@ namespace PokerMate3
         /// </summary>
         public static void parse_logfile(OpenFileDialog openFileDialog1)
         {
+            parse_logfile(openFileDialog1, handle_line);
+        }
+
+        /// <summary>
+        /// The file loop that the line-by-line parsers share; handle_line is the site's own.
+        /// </summary>
+        public static void parse_logfile(OpenFileDialog openFileDialog1, Func<string, string> handle_line)
+        {
             string textFileName = openFileDialog1.FileName;
 
             int linenumber = 0;

@@ -93,14 +93,12 @@ all-in - 7
                                     {
                                         if (part.IndexOf("WINS") > 0)
                                         {
-                                            // Only the last WINS and the last SHOW of a hand
-                                            // survive, because each assignment replaces the held
-                                            // line rather than appending to it.
-                                            winline = part+"\n"; 
+                                            // Every WINS and SHOW of a hand is held, in order.
+                                            winline += part+"\n"; 
                                         }
                                         else if (part.IndexOf("SHOW") > 0)
                                         {
-                                            showline = part+"\n"; 
+                                            showline += part+"\n"; 
                                         }
                                         else
                                             msg = msg + part+"\n"; 

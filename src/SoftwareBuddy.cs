@@ -342,7 +342,7 @@ namespace PokerMate3
 					statusLabel.Text = "No license.dat file found.";
 					messageWindow.Text += "THIS DEMO WILL STOP WORKING IN " + Validation.DemoDays + " DAYS!\n";
 					messageWindow.Text += "<-- Click 'Buy Now' to get Poker Mate for just $21.99 US\n\n";
-					messageWindow.Text = "PLEASE CHOOSE THE LOG FILE FOR YOUR TABLE.\n";
+					messageWindow.Text += "PLEASE CHOOSE THE LOG FILE FOR YOUR TABLE.\n";
 					messageWindow.Text += "<-- Do this by clicking the 'Choose File' button\n\n\n";
 					statusLabel.Text = "Demo expires in " + Validation.DemoDays + " days.";
 					statusLabel.ForeColor = System.Drawing.Color.Red;
