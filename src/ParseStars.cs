@@ -31,7 +31,7 @@ namespace PokerMate3
 
             int linenumber = 0;
 
-            if (openFileDialog1.OpenFile() != null)
+            using (openFileDialog1.OpenFile())
             {
                 try
                 {

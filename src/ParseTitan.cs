@@ -39,7 +39,7 @@ all-in - 7
 
             int linenumber = 0;
 
-            if (openFileDialog1.OpenFile() != null)
+            using (openFileDialog1.OpenFile())
             {
                 // Any failure opening, reading or writing ends the run silently; lines already
                 // written stay in the output file.
