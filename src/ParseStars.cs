@@ -155,6 +155,15 @@ namespace PokerMate3
                 return fullline;
             }
 
+            // Player1: bets $5 and is all-in
+            // Tested before bets, calls and raises, as every all-in line holds one of them.
+            if (line.IndexOf("is all-in") > 0)
+            {
+                string[] parts = line.Split(':');
+                string fullline = "ALLIN\t" + parts[0] + "\n";
+                return fullline;
+            }
+
             // Player1: checks 
             if (line.IndexOf("checks") > 0)
             {
@@ -236,14 +245,6 @@ namespace PokerMate3
                 // from pot", start1 is 8, start2 is 22, giving "$0.28".
                 string amount = line.Substring(start1 + 10, start2 - start1 - 10);
                 string fullline = "WINS\t" + player + "\t" + amount+"\n";
-                return fullline;
-            }
-
-            // NAME is all-in
-            if (line.IndexOf("is all-in") > 0)
-            {
-                string[] parts = line.Split(':');
-                string fullline = "ALLIN\t" + parts[0] + "\n";
                 return fullline;
             }
 

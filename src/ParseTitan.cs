@@ -157,24 +157,20 @@ all-in - 7
                 if (line.StartsWith("<player") && line.IndexOf("seat") > 0)
                 {
                     string retstr = "";
-                    // Splitting on '/' gives one piece per self-closing player tag. For the
-                    // example line, splitting on '"' gives seat at index 1, name at 3, chips at 5
-                    // and win at 9.
+                    // Splitting on '/' gives one piece per self-closing player tag. Attributes are
+                    // taken by name, in any order; the name is in t, or in name.
                     string[] parts1 = line.Split('/');
                     foreach (string part1 in parts1)
                     {
-                        string[] parts = part1.Split('"');
-                        // Requires "seat" after the first character of the text before the first
-                        // quote, so a piece not holding a seat attribute is skipped; a piece with
-                        // too few quotes throws and drops the whole line.
-                        if (parts[0].IndexOf("seat") > 0)
+                        string ti = attribute(part1, "seat");
+                        // A piece not holding a seat attribute is skipped.
+                        if (ti.Length > 0)
                         {
-                            string ti = parts[1];
-                            string nm = parts[3];
-                            string ch = parts[5];
+                            string nm = attribute(part1, "t", "name");
+                            string ch = attribute(part1, "chips");
                             // Thousands separators are stripped so "1,250.00" becomes "1250.00".
                             ch = ch.Replace(",", "");
-                            string win = parts[9];
+                            string win = attribute(part1, "win");
                             win = win.Replace("\"", "");
 
                             if (nm.Length > 0)
@@ -195,11 +191,10 @@ all-in - 7
                 {
                     string retstr = "";
                     // <round sound="0" state="0" round="0" cursound="421">
-                    string[] parts1 = line.Split('"');
-                    // Index 1 is the first attribute value; only a value of "0" gives a preflop
-                    // STAGE record, later rounds give nothing here because flop, turn and river
-                    // come from their cards tags.
-                    if (parts1[1].Equals("0"))
+                    // Only round number "0" (attribute round, or no) gives a preflop STAGE record,
+                    // later rounds give nothing here because flop, turn and river come from their
+                    // cards tags.
+                    if (attribute(line, "round", "no").Equals("0"))
                     {
                         retstr = lineNumber + "\tSTAGE\tpreflop\n";
                     }
@@ -222,11 +217,9 @@ all-in - 7
                                 string[] parts2 = part.Split('"');
                                 string name = parts2[3];
                                 string[] parts3 = part.Split('/');
-                                // Takes the five characters before the last character of the text
-                                // ahead of the first '/', for example "T h  6 d<" gives "6 d<"?
-                                // No: for "…T h  6 d<" the window ends just before '<'. The layout
-                                // of the cards text must match this fixed width.
-                                string cards = parts3[0].Substring(parts3[0].Length - 6, 5);
+                                // The text between the tag's '>' and the next '<', for example
+                                // "T h  6 d".
+                                string cards = parts3[0].Split('>')[1].TrimEnd('<');
                                 // Hidden cards contain X and give no SHOW record.
                                 if (cards.IndexOf("X") < 0)
                                 {
@@ -285,7 +278,9 @@ all-in - 7
                         else if (nextpart.IndexOf('=') > 0)
                         {
                             string[] parts2 = nextpart.Split('=');
-                            if (parts2[0].Equals("player"))
+                            // The name is in the action's player attribute, or in the t
+                            // attribute of the player tag inside the action.
+                            if (parts2[0].Equals("player") || parts2[0].Equals("t"))
                             {
                                 plname = parts2[1];
                                 plname = plname.Replace("\"", "");
@@ -336,6 +331,23 @@ all-in - 7
             }
 
             // the line could not be quickParsed - no output for that line 
+            return "";
+        }
+
+        /// <summary>
+        /// The value of the first of the named attributes that the tag holds, or "".
+        /// </summary>
+        private static string attribute(string tag, params string[] names)
+        {
+            string[] parts = tag.Split('"');
+            foreach (string name in names)
+            {
+                for (int i = 1; i < parts.Length; i += 2)
+                {
+                    if (parts[i - 1].EndsWith(" " + name + "="))
+                        return parts[i];
+                }
+            }
             return "";
         }
     }

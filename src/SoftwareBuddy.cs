@@ -308,14 +308,15 @@ namespace PokerMate3
 		[STAThread]
 		static void Main() 
 		{
-			// Any exception that escapes Application.Run is swallowed, so the program ends without
-			// a message.
+			// Any exception that escapes Application.Run ends the program with its message.
 			try
 			{
 				Application.Run(new SoftwareBuddy());
 			}
-			catch (System.Exception)
-			{}
+			catch (System.Exception ex)
+			{
+				MessageBox.Show(ex.Message, "Poker Mate v3.1");
+			}
 		}
 
 		private void check_license()
@@ -503,7 +504,8 @@ namespace PokerMate3
 			tableNameLabel.Visible = true;
 			labelPlayer.Visible = true;
 			labelMainPlayer.Visible = true;
-			labelUpdated.Text = System.DateTime.Now.ToString().Replace("2006", "06");
+			System.DateTime now = System.DateTime.Now;
+			labelUpdated.Text = now.ToString().Replace(now.ToString("yyyy"), now.ToString("yy"));
 			labelTime.Visible = true;
 			labelUpdated.Visible = true;
 

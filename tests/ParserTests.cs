@@ -15,7 +15,7 @@ namespace PokerMate3.Tests
 			"Alice: raises $0.20 to $0.30\n" +
 			"Bob: calls $0.20\n" +
 			"*** FLOP *** [Ks 7c 2d]\n" +
-			"Bob: bets $1\n" +
+			"Bob: bets $1 and is all-in\n" +
 			"Alice: calls $1\n" +
 			"*** SHOW DOWN ***\n" +
 			"Bob: shows [Kc Qc] (a pair of Kings)\n" +
@@ -36,6 +36,8 @@ namespace PokerMate3.Tests
 		{
 			ParseStars.parse_logfile(Log(StarsLog));
 			StandardParser.parse_file();
+
+			Assert.Contains("\n9\tALLIN\tBob\n", File.ReadAllText("TableFile.txt"));
 
 			Assert.Equal("Alice", StandardParser.LicenseOwner);
 			Assert.Equal("Game 100: Alice wins $2.50\nGame 101: Bob wins $0.15\nGame 102\n", StandardParser.GameHistory);
@@ -158,6 +160,22 @@ namespace PokerMate3.Tests
 			StandardParser.parse_file();
 			Assert.Equal("Game 2855468557: Player1 shows HA,DK\nGame 2855468557: Player3 shows CK,CQ\n", StandardParser.CardsPlayed);
 			Assert.Equal("Game 2855468557: Player1 wins $1.70, Player3 wins $1.70\n", StandardParser.GameHistory);
+		}
+
+		[Fact]
+		public void TitanLog_ReadsTheLayoutThatItsCommentsShow()
+		{
+			ParseTitan.parse_logfile(Log(
+				"<session>\n" +
+				" <game gamecode=\"7\">\n" +
+				"  <round sound=\"1\" state=\"0\" round=\"0\" cursound=\"421\">\n" +
+				"   <player t=\"Player1\" seat=\"9\" type=\"0\" allin=\"false\" chips=\"26.00\" win=\"26.00\"/>\n" +
+				"   <cards type=\"Pocket\" player=\"Player1\">T h  6 d</cards>\n" +
+				"   <action round=\"0\" type=\"3\" talkname=\"Player1\"><player t=\"Player1\" seat=\"9\" type=\"3\" chips=\"23.40\" win=\"0.00\"/></action>\n" +
+				"  <round sound=\"0\" state=\"0\" round=\"1\" cursound=\"421\">\n" +
+				" </game>\n"));
+			Assert.Equal("2\tGAME\t7\n3\tSTAGE\tpreflop\n4\tSEAT\t9\tPlayer1\t26.00\n\n\n6\tACTION\tPlayer1\tcalls\n" +
+				"5\tSHOW\tPlayer1\tT,h,,6,d\n4\tWINS\tPlayer1\t26.00\t \n", File.ReadAllText("TableFile.txt"));
 		}
 	}
 }
