@@ -112,7 +112,7 @@ all-in - 7
                     }
 
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                 }
             }
@@ -138,9 +138,9 @@ all-in - 7
                 if (line.IndexOf("nickname>") > 0)
                 {
                     string[] parts1 = line.Split('>');
-                    string[] parts2 = (parts1[1]).Split('<');
+                    string[] parts2 = parts1[1].Split('<');
                     string nickname = parts2[0]; 
-                    string retstr = lineNumber+"\tOWNER\t" + nickname + "\n"; ;
+                    string retstr = lineNumber+"\tOWNER\t" + nickname + "\n";
                     return retstr;
                 }
 
@@ -162,24 +162,24 @@ all-in - 7
                     string[] parts1 = line.Split('/');
                     foreach (string part1 in parts1)
                     {
-                        string ti = attribute(part1, "seat");
+                        string seat = attribute(part1, "seat");
                         // A piece not holding a seat attribute is skipped.
-                        if (ti.Length > 0)
+                        if (seat.Length > 0)
                         {
-                            string nm = attribute(part1, "t", "name");
-                            string ch = attribute(part1, "chips");
+                            string name = attribute(part1, "t", "name");
+                            string chips = attribute(part1, "chips");
                             // Thousands separators are stripped so "1,250.00" becomes "1250.00".
-                            ch = ch.Replace(",", "");
+                            chips = chips.Replace(",", "");
                             string win = attribute(part1, "win");
                             win = win.Replace("\"", "");
 
-                            if (nm.Length > 0)
+                            if (name.Length > 0)
                             {
-                                retstr = retstr + lineNumber+"\tSEAT\t" + ti + "\t" + nm + "\t" + ch + "\n";
+                                retstr = retstr + lineNumber+"\tSEAT\t" + seat + "\t" + name + "\t" + chips + "\n";
                                 // A length above one skips a win value of one character; "0.00"
                                 // still passes, so zero winnings give a WINS record.
                                 if (win.Length > 1)
-                                    retstr = retstr + lineNumber+"\tWINS\t" + nm + "\t" + win + "\t \n"; ; // it seems the pot value is always missing 
+                                    retstr = retstr + lineNumber+"\tWINS\t" + name + "\t" + win + "\t \n"; // it seems the pot value is always missing 
                             }
                         }
                     }
@@ -326,7 +326,7 @@ all-in - 7
                 }
 
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
 
