@@ -50,14 +50,14 @@ namespace PokerMate3
                                         outputFile.Write(linenumber + "\t" + msg);
 
                                 }
-                                catch (Exception e)
+                                catch (Exception)
                                 { }
                             }
                         }
                     }
 
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                 }
             }
@@ -88,7 +88,6 @@ namespace PokerMate3
                 string[] parts = line.Split(':');
                 string[] parts2 = parts[0].Split(' ');
                 string seat = parts2[1];
-                parts = line.Split(':');
                 string[] parts4 = parts[1].Split('(');
                 string player = parts4[0].Trim();
                 parts = line.Split('(');
