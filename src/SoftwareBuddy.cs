@@ -387,7 +387,7 @@ namespace PokerMate3
 					// Forces a repaint so the message shows before the parse blocks the UI thread.
 					statusLabel.Update();
 					// saving the path ensures it will remain intact
-					logFilePath = openFileDialog1.FileName.ToString();
+					logFilePath = openFileDialog1.FileName;
 
 					// if we can copy the chosen file to a local
 					// destination for processing, proceed...
